@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EnergyManager : MonoBehaviour {
+
+	public int getAmountOfLives () {
+		return Config.numberOfLifeLeft;
+	}
+}
