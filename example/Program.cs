@@ -76,8 +76,7 @@ public class Scene {
 		popup = Add<Animation> ();
 		Transform holder = new GameObject ().transform;
 		holder.parent = popup.transform;
-		Add<Image> (holder);
-		ad = popup.transform.GetChild (0).GetChild (0).gameObject.AddComponent<AdvertisementImageAssigner> ();
+		ad = Add<Image> (holder).gameObject.AddComponent<AdvertisementImageAssigner> ();
 		objects.Add (ad.gameObject);
 		ad.currentImageMode = landscape ? modeOFGame.landscape : modeOFGame.portrait;
 		SetActive (true);
