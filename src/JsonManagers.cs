@@ -41,7 +41,9 @@ public class JsonManagers : MonoBehaviour {
 			Debug.Log ("#TELSAREX: Writing Defaults Data ");
 			writer.Close ();
 		}
-		Config.objProfile.PlayerProfile.Nm = "Jordan T Reyes";
+		if (string.IsNullOrEmpty (Config.objProfile.PlayerProfile.Nm)) {
+			Config.objProfile.PlayerProfile.Nm = "Jordan T Reyes";
+		}
 	}
 
 	public void SaveData(){

@@ -41,9 +41,11 @@ public class GameTests : IDisposable {
 		Assert.Equal (0, Saved (dir).currentLevel);
 		Assert.Empty (Saved (dir).Level);
 		string file = Path.Combine (dir, "PlayerProfile.txt");
-		File.WriteAllText (file, File.ReadAllText (file).Replace ("\"TotalScore\":0", "\"TotalScore\":70"));
+		File.WriteAllText (file, File.ReadAllText (file).Replace ("\"TotalScore\":0", "\"TotalScore\":70").Replace ("\"Nm\":\"\"", "\"Nm\":\"Sam\""));
 		Start ();
 		Assert.Contains ("coins 70", scene.Screen ());
+		scene.Run ("complete 10 0");
+		Assert.Equal ("Sam", Saved (dir).Nm);
 	}
 
 	[Fact]
