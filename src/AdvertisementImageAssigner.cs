@@ -46,7 +46,7 @@ public class AdvertisementImageAssigner : MonoBehaviour {
 
 
 	void OnEnable(){
-		imgDisplay = GetComponent<Image> () as Image;
+		imgDisplay = GetComponent<Image> ();
 		// Delayed so the image can be assigned once the web download has had time to cache.
 		Invoke ("assignImage", 3.5f);
 

@@ -91,9 +91,8 @@ public class IAPManager : MonoBehaviour, IStoreListener {
 		}
 		var builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
 		for(int i = 0 ; i < IAPDetails.Count ; i++){
-			string tempIdentifier = IAPDetails[i].AndroidProductIdentifier;
 			// Every entry is registered as consumable under its Android identifier.
-			builder.AddProduct(tempIdentifier, ProductType.Consumable);
+			builder.AddProduct(IAPDetails[i].AndroidProductIdentifier, ProductType.Consumable);
 		}	
 		UnityPurchasing.Initialize(this, builder);
 	}
@@ -116,8 +115,7 @@ public class IAPManager : MonoBehaviour, IStoreListener {
 	public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args)
 	{
 		for(int i = 0 ; i < IAPDetails.Count ; i++){
-			string tempIdentifier = IAPDetails[i].AndroidProductIdentifier;
-			if (string.Equals(args.purchasedProduct.definition.id, tempIdentifier, System.StringComparison.Ordinal))
+			if (string.Equals(args.purchasedProduct.definition.id, IAPDetails[i].AndroidProductIdentifier, System.StringComparison.Ordinal))
 			{
 				Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
 			}

@@ -25,7 +25,7 @@ public class JsonManagers : MonoBehaviour {
 		if (File.Exists(filepath)) {
 			StreamReader objread = new StreamReader (filepath);
 			string readText = objread.ReadToEnd ();
-			Config.objProfile = JsonUtility.FromJson<PlayerProfileClass>(readText.ToString());
+			Config.objProfile = JsonUtility.FromJson<PlayerProfileClass>(readText);
 			objread.Close ();
 		} 
 		else {
@@ -68,8 +68,7 @@ public class JsonManagers : MonoBehaviour {
 		bool temp = false;
 
 		for (int i = 0; i < Config.objProfile.PlayerProfile.Level.Count; i++) {
-			clearLevelDetails objLevel = new clearLevelDetails ();
-			objLevel = Config.objProfile.PlayerProfile.Level [i];
+			clearLevelDetails objLevel = Config.objProfile.PlayerProfile.Level [i];
 
 			// At most one entry per level id; a record replaces the old one if either score or
 			// headshots is higher, taking both values from the new run.
@@ -103,9 +102,8 @@ public class JsonManagers : MonoBehaviour {
 	}
 
 	void Start(){
-		string path = Application.persistentDataPath;
-		Debug.Log ("#TELSAREX File Path " + path);
-		pathForJSON = path;
+		pathForJSON = Application.persistentDataPath;
+		Debug.Log ("#TELSAREX File Path " + pathForJSON);
 
 		LoadData ();
 	}
