@@ -79,8 +79,8 @@ public class IAPManager : MonoBehaviour, IStoreListener {
 		}
 	}
 
-	public void BuyConsumable (string productIdentifiers) {
-		BuyProductID(productIdentifiers);
+	public void BuyConsumable (string productIdentifier) {
+		BuyProductID(productIdentifier);
 	}
 
 	public void InitializePurchasing()

@@ -65,7 +65,7 @@ public class JsonManagers : MonoBehaviour {
 		// Every completion adds to the total, including replays of a level already cleared.
 		Config.objProfile.PlayerProfile.TotalScore += GameManager.Instance.levelScore;
 
-		bool temp = false;
+		bool levelFound = false;
 
 		for (int i = 0; i < Config.objProfile.PlayerProfile.Level.Count; i++) {
 			clearLevelDetails objLevel = Config.objProfile.PlayerProfile.Level [i];
@@ -79,11 +79,11 @@ public class JsonManagers : MonoBehaviour {
 				if (levelInfo.headshots > objLevel.headshots) {
 					Config.objProfile.PlayerProfile.Level [i] = levelInfo;
 				}
-				temp = true;
+				levelFound = true;
 				break;
 			}
 		}
-		if (!temp) {
+		if (!levelFound) {
 			Config.objProfile.PlayerProfile.Level.Add (levelInfo);
 		}
 		writer.WriteLine (JsonUtility.ToJson (Config.objProfile));

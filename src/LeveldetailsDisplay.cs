@@ -116,8 +116,8 @@ public class LeveldetailsDisplay : MonoBehaviour {
 	public void btnClick(){
 		// Selection needs at least two lives left.
 		if (Config.numberOfLifeLeft >= 2) {
-			int temp = Mathf.FloorToInt (current / levelsInEachChapter);
-			GameObject selectButton = chapterButtons [temp].transform.GetChild(1).gameObject;
+			int chapterIndex = Mathf.FloorToInt (current / levelsInEachChapter);
+			GameObject selectButton = chapterButtons [chapterIndex].transform.GetChild(1).gameObject;
 			selectButton.SetActive (true);
 			selectButton.GetComponent<ParticleSystem> ().Play ();
 		}
